@@ -8,7 +8,6 @@ using Emgu.CV;
 using Emgu.CV.CvEnum;
 using Emgu.CV.Structure;
 using Emgu.CV.VideoSurveillance;
-using Emgu.CV.Util;
 
 
 namespace SpeechAnalyzer

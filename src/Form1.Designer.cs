@@ -41,6 +41,7 @@ namespace SpeechAnalyzer
             this.mun_SaveDataBackgroundSubtraction = new System.Windows.Forms.ToolStripMenuItem();
             this.mnu_SaveDataFaceDetection = new System.Windows.Forms.ToolStripMenuItem();
             this.mnu_saveDataOpticalFlow = new System.Windows.Forms.ToolStripMenuItem();
+            this.writeAVideoToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.aUTHORToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.mnu_info = new System.Windows.Forms.ToolStripMenuItem();
             this.context_mnu_sizer = new System.Windows.Forms.ContextMenuStrip(this.components);
@@ -108,7 +109,8 @@ namespace SpeechAnalyzer
             this.mnu_LoadMovie,
             this.mun_SaveDataBackgroundSubtraction,
             this.mnu_SaveDataFaceDetection,
-            this.mnu_saveDataOpticalFlow});
+            this.mnu_saveDataOpticalFlow,
+            this.writeAVideoToolStripMenuItem});
             this.mnu_Background_Subtraction.Name = "mnu_Background_Subtraction";
             this.mnu_Background_Subtraction.Size = new System.Drawing.Size(44, 24);
             this.mnu_Background_Subtraction.Text = "File";
@@ -140,6 +142,13 @@ namespace SpeechAnalyzer
             this.mnu_saveDataOpticalFlow.Size = new System.Drawing.Size(270, 24);
             this.mnu_saveDataOpticalFlow.Text = "Save Data Optical Flow";
             this.mnu_saveDataOpticalFlow.Click += new System.EventHandler(this.mnu_saveDataOpticalFlow_Click);
+            // 
+            // writeAVideoToolStripMenuItem
+            // 
+            this.writeAVideoToolStripMenuItem.Name = "writeAVideoToolStripMenuItem";
+            this.writeAVideoToolStripMenuItem.Size = new System.Drawing.Size(270, 24);
+            this.writeAVideoToolStripMenuItem.Text = "Write a Video";
+            this.writeAVideoToolStripMenuItem.Click += new System.EventHandler(this.writeAVideoToolStripMenuItem_Click);
             // 
             // aUTHORToolStripMenuItem
             // 
@@ -479,6 +488,7 @@ namespace SpeechAnalyzer
         private ToolStripMenuItem mun_SaveDataBackgroundSubtraction;
         private ToolStripMenuItem mnu_SaveDataFaceDetection;
         private ToolStripMenuItem mnu_saveDataOpticalFlow;
+        private ToolStripMenuItem writeAVideoToolStripMenuItem;
 
 
         RadioButton rad_nope;

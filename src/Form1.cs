@@ -84,7 +84,7 @@ namespace SpeechAnalyzer
         {
             title_str_for_flow_output = "vec_sum_left_centre\t";
             title_str_for_flow_output += "vec_sum_right_centre\t";
-            title_str_for_flow_output += "active_units_right_centre\t";
+            title_str_for_flow_output += "active_units_left_centre\t";
             title_str_for_flow_output += "active_units_right_centre\t";
             title_str_for_flow_output += "Window_Width\t";
             title_str_for_flow_output += "Window_Height\t";
@@ -303,8 +303,8 @@ namespace SpeechAnalyzer
         {
             if (movie_loaded)
             {
-                // Allows stepping up to and including the frame count itself.
-                if (frame_nr + Convert.ToInt32(txt_steps.Text) <= total_frames)
+                // Allows stepping up to the last frame, total_frames - 1.
+                if (frame_nr + Convert.ToInt32(txt_steps.Text) < total_frames)
                 {
                     frame_nr = frame_nr + Convert.ToInt32(txt_steps.Text);
 
@@ -490,8 +490,8 @@ namespace SpeechAnalyzer
             str_frame_subtract_info = new string[5];
             str_frame_subtract_info[0] = active_left.ToString();
             str_frame_subtract_info[1] = active_right.ToString();
-            str_frame_subtract_info[2] = (frame.Width / Convert.ToInt32(txt_resize_factor.Text)).ToString();
-            str_frame_subtract_info[3] = (frame.Height / Convert.ToInt32(txt_resize_factor.Text)).ToString();
+            str_frame_subtract_info[2] = frame.Width.ToString();
+            str_frame_subtract_info[3] = frame.Height.ToString();
             str_frame_subtract_info[4] = frame_nr.ToString();
             lst_frame_subtraction.Add(str_frame_subtract_info);
         }
@@ -555,10 +555,9 @@ namespace SpeechAnalyzer
                 // constant third field.
                 str_face_detect_info[0] = max_srch.Left.ToString() + "," + max_srch.Top.ToString() + ",1";
                 str_face_detect_info[1] = max_srch.Right.ToString() + "," + max_srch.Bottom.ToString() + ",1";
-                // grabbed_image is already resized here, so this divides by the factor a second
-                // time; for example, 640 with factor 2 gives 160.
-                str_face_detect_info[2] = (grabbed_image.Width / Convert.ToInt32(txt_resize_factor.Text)).ToString();
-                str_face_detect_info[3] = (grabbed_image.Height / Convert.ToInt32(txt_resize_factor.Text)).ToString();
+                // grabbed_image is already resized here; for example, 640 with factor 2 gives 320.
+                str_face_detect_info[2] = grabbed_image.Width.ToString();
+                str_face_detect_info[3] = grabbed_image.Height.ToString();
                 str_face_detect_info[4] = frame_nr.ToString();
                 lst_face_detect.Add(str_face_detect_info);
             }

@@ -34,7 +34,7 @@ namespace SpeechAnalyzer.Tests
             thread.SetApartmentState(ApartmentState.STA);
             thread.IsBackground = true;
             thread.Start();
-            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+            Environment.CurrentDirectory = Path.GetDirectoryName(typeof(Ui).Assembly.Location);
         }
 
         public static void Run(Action<Form1> test)
@@ -147,7 +147,7 @@ namespace SpeechAnalyzer.Tests
     public static class Movies
     {
         public static readonly string dir = Path.Combine(Path.GetTempPath(), "speechanalyzer-tests");
-        public static readonly string square = Make("square.avi", "-f lavfi -i color=c=black:s=320x240:r=10:d=2 -f lavfi -i color=c=white:s=40x40:r=10:d=2 -filter_complex [0][1]overlay=x=20+4*n:y=100");
+        public static readonly string square = Make("square.avi", "-f lavfi -i color=c=black:s=320x240:r=10:d=2 -f lavfi -i color=c=white:s=40x40:r=10:d=2 -filter_complex [0][1]overlay=x=20+40*t:y=100");
         public static readonly string still = Make("still.avi", "-f lavfi -i color=c=black:s=320x240:r=10:d=2,drawbox=x=100:y=100:w=40:h=40:color=white:t=fill");
         public const string megamind = "/usr/share/doc/opencv-doc/examples/data/Megamind.avi";
 

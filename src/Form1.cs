@@ -141,6 +141,10 @@ namespace SpeechAnalyzer
                 scr_movie.Maximum = (int)total_frames;
                 scr_movie.Minimum = 0;
                 txt_frames.Text = ((int)total_frames).ToString();
+                // A new movie starts at its first frame, not at the previous movie's position.
+                frame_nr = 0;
+                scr_movie.Value = (int)frame_nr;
+                txt_frame_nr.Text = frame_nr.ToString();
 
                 fps = capture_movie.GetCaptureProperty(CapProp.Fps);
                 txt_fps.Text = fps.ToString();

@@ -89,7 +89,6 @@ namespace SpeechAnalyzer.Tests
                 Assert.All(rows, row => Assert.Equal(new[] { "360", "264" }, row.Skip(2).Take(2)));
 
                 form.LoadMovie(Movies.still);
-                form.frame_nr = 0;
                 form.Get<TextBox>("txt_steps").Text = "1";
                 form.Press("btt_apply");
                 Assert.Equal(new[] { "0,0,1", "0,0,1", "160", "120", "1" }, form.lst_face_detect.Single());
@@ -119,7 +118,6 @@ namespace SpeechAnalyzer.Tests
                 }
 
                 form.LoadMovie(Movies.still);
-                form.frame_nr = 0;
                 form.Press("btt_apply");
                 Assert.Equal(new[] { "0,0,1", "0,0,1", "0", "0", "160", "120", "1" }, form.lst_measures_flow.Single());
             });

@@ -26,16 +26,26 @@ namespace SpeechAnalyzer.Tests
             File.WriteAllText(not_a_movie, "no frames here");
             Ui.Run(form =>
             {
+                form.LoadMovie(Movies.megamind);
+                form.Get<TextBox>("txt_steps").Text = "200";
+                form.Press("btt_forward");
+                Assert.Equal(200, form.frame_nr);
+
+                // A shorter movie after a longer one starts at its first frame and plays to its end.
                 form.LoadMovie(Movies.square);
                 Assert.Equal("20", form.Get<TextBox>("txt_frames").Text);
                 Assert.Equal("10", form.Get<TextBox>("txt_fps").Text);
+                Assert.Equal(0, form.frame_nr);
+                Assert.Equal("0", form.Get<TextBox>("txt_frame_nr").Text);
+                form.Press("btt_Play");
+                Assert.Equal(20, form.frame_nr);
                 Assert.Empty(Ui.messages);
 
                 form.LoadMovie(not_a_movie);
                 Assert.Contains(not_a_movie, Assert.Single(Ui.messages));
                 form.Press("btt_forward");
                 form.Press("btt_apply");
-                Assert.Equal(0, form.frame_nr);
+                Assert.Equal(20, form.frame_nr);
 
                 form.LoadMovie(null);
                 Assert.Equal(2, Ui.messages.Count);

@@ -17,6 +17,9 @@ static thread_local std::string last_error;
 #define GUARD(body) try { body; return 0; } \
     catch (const std::exception& e) { last_error = e.what(); return -1; }
 
+// The four values the managed side passes for a colour.
+static Scalar to_scalar(const double* color) { return Scalar(color[0], color[1], color[2], color[3]); }
+
 extern "C" {
 
 const char* cvs_last_error() { return last_error.c_str(); }
@@ -74,29 +77,29 @@ int cvs_absdiff(Mat* a, Mat* b, Mat* dst) { GUARD(absdiff(*a, *b, *dst)) }
 
 int cvs_circle(Mat* img, int x, int y, int radius, const double* color, int thickness)
 {
-    GUARD(circle(*img, Point(x, y), radius, Scalar(color[0], color[1], color[2], color[3]), thickness))
+    GUARD(circle(*img, Point(x, y), radius, to_scalar(color), thickness))
 }
 
 int cvs_line(Mat* img, int x1, int y1, int x2, int y2, const double* color, int thickness)
 {
-    GUARD(line(*img, Point(x1, y1), Point(x2, y2), Scalar(color[0], color[1], color[2], color[3]), thickness))
+    GUARD(line(*img, Point(x1, y1), Point(x2, y2), to_scalar(color), thickness))
 }
 
 int cvs_arrowed_line(Mat* img, int x1, int y1, int x2, int y2, const double* color, int thickness,
                      int line_type, int shift, double tip_length)
 {
-    GUARD(arrowedLine(*img, Point(x1, y1), Point(x2, y2), Scalar(color[0], color[1], color[2], color[3]),
+    GUARD(arrowedLine(*img, Point(x1, y1), Point(x2, y2), to_scalar(color),
                       thickness, line_type, shift, tip_length))
 }
 
 int cvs_rectangle(Mat* img, int x, int y, int width, int height, const double* color, int thickness)
 {
-    GUARD(rectangle(*img, Rect(x, y, width, height), Scalar(color[0], color[1], color[2], color[3]), thickness))
+    GUARD(rectangle(*img, Rect(x, y, width, height), to_scalar(color), thickness))
 }
 
 int cvs_put_text(Mat* img, const char* text, int x, int y, int font, double scale, const double* color)
 {
-    GUARD(putText(*img, text, Point(x, y), font, scale, Scalar(color[0], color[1], color[2], color[3])))
+    GUARD(putText(*img, text, Point(x, y), font, scale, to_scalar(color)))
 }
 
 int cvs_farneback(Mat* prev, Mat* next, Mat* flow_x, Mat* flow_y, double pyr_scale, int levels,

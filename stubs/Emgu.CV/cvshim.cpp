@@ -116,8 +116,8 @@ int cvs_farneback(Mat* prev, Mat* next, Mat* flow_x, Mat* flow_y, double pyr_sca
 CascadeClassifier* cvs_cascade_new(const char* file)
 {
     CascadeClassifier* cascade = new CascadeClassifier();
-    try { if (cascade->load(file)) return cascade; } catch (const std::exception& e) { last_error = e.what(); }
-    last_error = std::string("cannot load cascade ") + file;
+    try { if (cascade->load(file)) return cascade; last_error = std::string("cannot load cascade ") + file; }
+    catch (const std::exception& e) { last_error = e.what(); }
     delete cascade;
     return nullptr;
 }

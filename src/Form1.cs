@@ -235,7 +235,7 @@ namespace SpeechAnalyzer
                 btt_backward.Enabled = true;
                 btt_apply.Enabled = true;
             }
-            else if (btt_Play.Text.Equals("Play") && rad_nope.Checked == true)
+            else if (btt_Play.Text.Equals("Play") && rad_nope.Checked == true && movie_loaded)
             {
                 btt_Play.Text = "Stop";
                 btt_forward.Enabled = false;
@@ -246,8 +246,17 @@ namespace SpeechAnalyzer
                 while (btt_Play.Text.Equals("Stop"))
                 {
                     // Playback advances by exactly 1, so equality is enough. On reaching the
-                    // count, it rewinds the capture to 0 and leaves the loop.
-                    if (frame_nr == total_frames) { capture_movie.SetCaptureProperty(CapProp.PosFrames, 0); break; }
+                    // count, it rewinds the capture to 0, gives the buttons back as Stop does and
+                    // leaves the loop.
+                    if (frame_nr == total_frames)
+                    {
+                        capture_movie.SetCaptureProperty(CapProp.PosFrames, 0);
+                        btt_Play.Text = "Play";
+                        btt_forward.Enabled = true;
+                        btt_backward.Enabled = true;
+                        btt_apply.Enabled = true;
+                        break;
+                    }
                     // images
                     frame = capture_movie.QueryFrame();
                     CvInvoke.Imshow("Movie", frame);
@@ -262,7 +271,7 @@ namespace SpeechAnalyzer
                 }
 
             }
-            else if (btt_Play.Text.Equals("Play") && rad_framesubtract.Checked == true)
+            else if (btt_Play.Text.Equals("Play") && rad_framesubtract.Checked == true && movie_loaded)
             {
                 btt_Play.Text = "Stop";
                 btt_forward.Enabled = false;
@@ -273,9 +282,11 @@ namespace SpeechAnalyzer
                 while (btt_Play.Text.Equals("Stop"))
                 {
                     if (!Abs_Diff_and_Areas_of_Activity(Convert.ToInt32(txt_threshold.Text))) break;
+                    // Lets the form take a click on Stop, as WaitKey does in plain playback.
+                    CvInvoke.WaitKey(1);
                 }
             }
-            else if (btt_Play.Text.Equals("Play") && rad_face_detect.Checked == true)
+            else if (btt_Play.Text.Equals("Play") && rad_face_detect.Checked == true && movie_loaded)
             {
                 btt_Play.Text = "Stop";
                 btt_forward.Enabled = false;
@@ -286,9 +297,11 @@ namespace SpeechAnalyzer
                 while (btt_Play.Text.Equals("Stop"))
                 {
                     if (!Face_Detect()) break;
+                    // Lets the form take a click on Stop, as WaitKey does in plain playback.
+                    CvInvoke.WaitKey(1);
                 }
             }
-            else if (btt_Play.Text.Equals("Play") && rad_flow_field.Checked == true)
+            else if (btt_Play.Text.Equals("Play") && rad_flow_field.Checked == true && movie_loaded)
             {
                 btt_Play.Text = "Stop";
                 btt_forward.Enabled = false;
@@ -299,6 +312,8 @@ namespace SpeechAnalyzer
                 while (btt_Play.Text.Equals("Stop"))
                 {
                     if (!Dense_Optical_Flow(OVERALL_STEP_FLOW)) { break; }
+                    // Lets the form take a click on Stop, as WaitKey does in plain playback.
+                    CvInvoke.WaitKey(1);
                 }
             }
         }
@@ -385,6 +400,7 @@ namespace SpeechAnalyzer
                     btt_apply.Enabled = true;
                     btt_forward.Enabled = true;
                     btt_backward.Enabled = true;
+                    btt_Play.Text = "Play";
                 }
                 return true;
             }
@@ -898,7 +914,7 @@ namespace SpeechAnalyzer
         private void writeAVideoToolStripMenuItem_Click(object sender, EventArgs e)
         {
             string filePath;
-            System.Drawing.Size size = new System.Drawing.Size(grabbed_image.Width, grabbed_image.Height);
+            System.Drawing.Size size = new System.Drawing.Size(orig_width, orig_height);
             Mat out_frame = new Mat();
             VideoWriter writer;
             int i = 0;
@@ -908,8 +924,8 @@ namespace SpeechAnalyzer
             if (Save_Dialog.ShowDialog() == DialogResult.OK)
             {
                 filePath = Save_Dialog.FileName;
-                // The writer's frame size comes from grabbed_image, so every written frame must
-                // keep that size. The frame count is read from txt_frames.
+                // The writer's frame size is the movie's own, read at load, and each frame of the
+                // movie is read in turn. The frame count is read from txt_frames.
                 writer = new VideoWriter(filePath, VideoWriter.Fourcc('M', 'P', '4', '2'), (int)fps, size, true);
 
                 try
@@ -918,7 +934,7 @@ namespace SpeechAnalyzer
 
                     while (i < Convert.ToInt32(txt_frames.Text))
                     {
-                        writer.Write(grabbed_image.Mat);
+                        writer.Write(capture_movie.QueryFrame());
                         i++;
                     }
                     writer.Dispose();
@@ -971,9 +987,9 @@ namespace SpeechAnalyzer
             {
                 string output_filename = Save_Dialog.FileName;
                 Write_Lst_data_frame_subtraction_to_txtfile(output_filename);
+                // The list is cleared once saved; a cancelled save keeps it.
+                lst_frame_subtraction.Clear();
             }
-            // The list is cleared whether or not a file was saved.
-            lst_frame_subtraction.Clear();
         }
 
         private void mnu_SaveDataFaceDetection_Click(object sender, EventArgs e)
@@ -983,8 +999,8 @@ namespace SpeechAnalyzer
             {
                 string output_filename = Save_Dialog.FileName;
                 Write_Lst_measures_face_detect_to_txtfile(output_filename);
+                lst_face_detect.Clear();
             }
-            lst_face_detect.Clear();
         }
 
         private void mnu_saveDataOpticalFlow_Click(object sender, EventArgs e)
@@ -994,8 +1010,8 @@ namespace SpeechAnalyzer
             {
                 string output_filename = Save_Dialog.FileName;
                 Write_Lst_measures_flow_to_txtfile(output_filename);
+                lst_measures_flow.Clear();
             }
-            lst_measures_flow.Clear();
         }
     }
 }

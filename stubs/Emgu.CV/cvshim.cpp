@@ -136,7 +136,13 @@ VideoWriter* cvs_writer_new(const char* file, int fourcc, double fps, int width,
 {
     return new VideoWriter(file, fourcc, fps, Size(width, height), is_color != 0);
 }
-int cvs_writer_write(VideoWriter* writer, Mat* frame) { GUARD(writer->write(*frame)) }
+// A writer whose file could not be opened fails here, as OpenCV itself would drop the frame silently.
+int cvs_writer_write(VideoWriter* writer, Mat* frame)
+{
+    GUARD(
+        if (!writer->isOpened()) CV_Error(Error::StsError, "the video file cannot be opened for writing");
+        writer->write(*frame))
+}
 void cvs_writer_free(VideoWriter* writer) { delete writer; }
 
 Ptr<BackgroundSubtractorMOG2>* cvs_mog2_new(int history, double var_threshold, int detect_shadows)

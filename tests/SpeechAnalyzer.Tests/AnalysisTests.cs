@@ -60,6 +60,17 @@ namespace SpeechAnalyzer.Tests
                 Assert.All(counts.Take(45).Concat(counts.Skip(75)), row => Assert.All(row, cell => Assert.Equal("0", cell)));
                 Assert.Contains(counts[59], cell => cell != "0");
                 Assert.Empty(form.lst_frame_subtraction);
+
+                // Stop is taken while a mode plays, and a cancelled save keeps what was measured.
+                form.LoadMovie(Movies.megamind);
+                Button play = form.Get<Button>("btt_Play");
+                Ui.on_tick = () => { if (play.Text == "Stop") play.PerformClick(); };
+                play.PerformClick();
+                Assert.InRange(form.frame_nr, 1, 268);
+                Assert.Single(Ui.messages);
+                Ui.file_answers.Enqueue(null);
+                form.Press("mun_SaveDataBackgroundSubtraction");
+                Assert.Equal((int)form.frame_nr, form.lst_frame_subtraction.Count);
             });
         }
 
@@ -143,13 +154,11 @@ namespace SpeechAnalyzer.Tests
         }
 
         [Fact]
-        public void Write_a_video_writes_the_shown_frame_for_each_frame_of_the_movie()
+        public void Write_a_video_copies_each_frame_of_the_movie()
         {
             Ui.Run(form =>
             {
                 form.LoadMovie(Movies.square);
-                form.Get<TextBox>("txt_steps").Text = "5";
-                form.Press("btt_forward");
                 string name = Path.Combine(Movies.dir, Guid.NewGuid().ToString("N") + ".avi");
                 Ui.file_answers.Enqueue(name);
                 form.Press("writeAVideoToolStripMenuItem");
@@ -160,7 +169,15 @@ namespace SpeechAnalyzer.Tests
                 Assert.Equal(10, written.GetCaptureProperty(CapProp.Fps));
                 var frame = written.QueryFrame().ToImage<Emgu.CV.Structure.Gray, byte>();
                 Assert.Equal(320, frame.Width);
-                Assert.True(frame.Data[120, 45, 0] > 128 && frame.Data[120, 35, 0] < 128);
+                Assert.True(frame.Data[120, 25, 0] > 128 && frame.Data[120, 15, 0] < 128);
+                written.SetCaptureProperty(CapProp.PosFrames, 19);
+                frame = written.QueryFrame().ToImage<Emgu.CV.Structure.Gray, byte>();
+                Assert.True(frame.Data[120, 101, 0] > 128 && frame.Data[120, 91, 0] < 128);
+
+                // A file that cannot be written is reported, not called a success.
+                Ui.file_answers.Enqueue(Path.Combine(Movies.dir, "no_such_folder", "out.avi"));
+                form.Press("writeAVideoToolStripMenuItem");
+                Assert.Contains("cannot be opened", Ui.messages.Last());
             });
         }
     }

@@ -23,8 +23,18 @@ namespace SpeechAnalyzer.Tests
         {
             Ui.Run(form =>
             {
-                form.LoadMovie(Movies.square);
+                // Before a movie is loaded, Play starts nothing, in plain playback or in a mode.
                 Button play = form.Get<Button>("btt_Play");
+                bool stopped_by_hand = false;
+                Ui.on_tick = () => { if (play.Text == "Stop") { stopped_by_hand = true; play.PerformClick(); } };
+                play.PerformClick();
+                form.Mode("rad_framesubtract");
+                play.PerformClick();
+                Assert.False(stopped_by_hand);
+                Assert.Equal("Play", play.Text);
+                form.Mode("rad_nope");
+
+                form.LoadMovie(Movies.square);
                 Ui.on_tick = () => { if (form.frame_nr >= 5 && play.Text == "Stop") play.PerformClick(); };
                 play.PerformClick();
                 Assert.Equal("Play", play.Text);

@@ -136,7 +136,7 @@ VideoWriter* cvs_writer_new(const char* file, int fourcc, double fps, int width,
 {
     return new VideoWriter(file, fourcc, fps, Size(width, height), is_color != 0);
 }
-// A writer whose file could not be opened fails here, as OpenCV itself would drop the frame silently.
+// A writer whose file could not be opened fails here, where OpenCV itself would drop the frame silently.
 int cvs_writer_write(VideoWriter* writer, Mat* frame)
 {
     GUARD(

@@ -36,9 +36,9 @@ namespace SpeechAnalyzer
             this.lbl_coords = new System.Windows.Forms.Label();
             this.Open_Dialog = new System.Windows.Forms.OpenFileDialog();
             this.menuStrip1 = new System.Windows.Forms.MenuStrip();
-            this.mnu_Background_Subtraction = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnu_file = new System.Windows.Forms.ToolStripMenuItem();
             this.mnu_LoadMovie = new System.Windows.Forms.ToolStripMenuItem();
-            this.mun_SaveDataBackgroundSubtraction = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnu_SaveDataFrameSubtraction = new System.Windows.Forms.ToolStripMenuItem();
             this.mnu_SaveDataFaceDetection = new System.Windows.Forms.ToolStripMenuItem();
             this.mnu_saveDataOpticalFlow = new System.Windows.Forms.ToolStripMenuItem();
             this.writeAVideoToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -94,7 +94,7 @@ namespace SpeechAnalyzer
             this.menuStrip1.BackColor = System.Drawing.Color.LightSkyBlue;
             this.menuStrip1.Font = new System.Drawing.Font("Segoe UI", 11.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.menuStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.mnu_Background_Subtraction,
+            this.mnu_file,
             this.aUTHORToolStripMenuItem});
             this.menuStrip1.Location = new System.Drawing.Point(0, 0);
             this.menuStrip1.Name = "menuStrip1";
@@ -103,17 +103,17 @@ namespace SpeechAnalyzer
             this.menuStrip1.TabIndex = 6;
             this.menuStrip1.Text = "menuStrip1";
             // 
-            // mnu_Background_Subtraction
+            // mnu_file
             // 
-            this.mnu_Background_Subtraction.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.mnu_file.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.mnu_LoadMovie,
-            this.mun_SaveDataBackgroundSubtraction,
+            this.mnu_SaveDataFrameSubtraction,
             this.mnu_SaveDataFaceDetection,
             this.mnu_saveDataOpticalFlow,
             this.writeAVideoToolStripMenuItem});
-            this.mnu_Background_Subtraction.Name = "mnu_Background_Subtraction";
-            this.mnu_Background_Subtraction.Size = new System.Drawing.Size(44, 24);
-            this.mnu_Background_Subtraction.Text = "File";
+            this.mnu_file.Name = "mnu_file";
+            this.mnu_file.Size = new System.Drawing.Size(44, 24);
+            this.mnu_file.Text = "File";
             // 
             // mnu_LoadMovie
             // 
@@ -122,12 +122,12 @@ namespace SpeechAnalyzer
             this.mnu_LoadMovie.Text = "Load Movie";
             this.mnu_LoadMovie.Click += new System.EventHandler(this.mnu_LoadMovie_Click);
             // 
-            // mun_SaveDataBackgroundSubtraction
+            // mnu_SaveDataFrameSubtraction
             // 
-            this.mun_SaveDataBackgroundSubtraction.Name = "mun_SaveDataBackgroundSubtraction";
-            this.mun_SaveDataBackgroundSubtraction.Size = new System.Drawing.Size(270, 24);
-            this.mun_SaveDataBackgroundSubtraction.Text = "Save Data Frame Subtraction";
-            this.mun_SaveDataBackgroundSubtraction.Click += new System.EventHandler(this.mun_SaveDataBackgroundSubtraction_Click);
+            this.mnu_SaveDataFrameSubtraction.Name = "mnu_SaveDataFrameSubtraction";
+            this.mnu_SaveDataFrameSubtraction.Size = new System.Drawing.Size(270, 24);
+            this.mnu_SaveDataFrameSubtraction.Text = "Save Data Frame Subtraction";
+            this.mnu_SaveDataFrameSubtraction.Click += new System.EventHandler(this.mnu_SaveDataFrameSubtraction_Click);
             // 
             // mnu_SaveDataFaceDetection
             // 
@@ -456,7 +456,7 @@ namespace SpeechAnalyzer
 
         private OpenFileDialog Open_Dialog;
         private MenuStrip menuStrip1;
-        private ToolStripMenuItem mnu_Background_Subtraction;
+        private ToolStripMenuItem mnu_file;
         private ToolStripMenuItem mnu_LoadMovie;
         private Button btt_forward;
         private Button btt_backward;
@@ -485,7 +485,7 @@ namespace SpeechAnalyzer
         private Label lbl_steps;
         private Label lbl_resize_factor;
         private TextBox txt_resize_factor;
-        private ToolStripMenuItem mun_SaveDataBackgroundSubtraction;
+        private ToolStripMenuItem mnu_SaveDataFrameSubtraction;
         private ToolStripMenuItem mnu_SaveDataFaceDetection;
         private ToolStripMenuItem mnu_saveDataOpticalFlow;
         private ToolStripMenuItem writeAVideoToolStripMenuItem;

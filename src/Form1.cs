@@ -382,7 +382,7 @@ namespace SpeechAnalyzer
             info_box.Show();
         }
 
-        private void mnu_save_enocoded_Click(object sender, EventArgs e)
+        private void mnu_save_encoded_Click(object sender, EventArgs e)
         {
 
         }
@@ -980,7 +980,7 @@ namespace SpeechAnalyzer
             MessageBox.Show("Note, that changes made in this box only apply if new movie is loaded.");
         }
 
-        private void mun_SaveDataBackgroundSubtraction_Click(object sender, EventArgs e)
+        private void mnu_SaveDataFrameSubtraction_Click(object sender, EventArgs e)
         {
             DialogResult res_save = Save_Dialog.ShowDialog();
             if (res_save == DialogResult.OK)

@@ -38,7 +38,7 @@ namespace SpeechAnalyzer.Tests
                 Assert.Single(form.lst_frame_subtraction);
                 Play_to_the_end(form);
                 Assert.Equal(19, form.frame_nr);
-                string name = form.Save("mun_SaveDataBackgroundSubtraction");
+                string name = form.Save("mnu_SaveDataFrameSubtraction");
 
                 string[] lines = File.ReadAllLines(name + "_100.txt");
                 Assert.Equal("sum_pixels_left\tsum_pixels_right\tWindow_Width\tWindow_Height\tframe_nr", lines[0]);
@@ -69,7 +69,7 @@ namespace SpeechAnalyzer.Tests
                 Assert.InRange(form.frame_nr, 1, 268);
                 Assert.Single(Ui.messages);
                 Ui.file_answers.Enqueue(null);
-                form.Press("mun_SaveDataBackgroundSubtraction");
+                form.Press("mnu_SaveDataFrameSubtraction");
                 Assert.Equal((int)form.frame_nr, form.lst_frame_subtraction.Count);
             });
         }

@@ -654,31 +654,31 @@ namespace SpeechAnalyzer
             central_line[1].X = img_curr.Width / 2;
             central_line[1].Y = orig_height;
 
-            string avg_vector_direction_left = "";
             string avg_vector_direction_right = "";
+            string avg_vector_direction_left = "";
 
-            System.Drawing.Point avg_vector_flw_right = new System.Drawing.Point();
-            System.Drawing.Point avg_vector_flw_right_disp = new System.Drawing.Point();
-            System.Drawing.Point avg_vector_flw_left = new System.Drawing.Point();
-            System.Drawing.Point avg_vector_flw_w_left = new System.Drawing.Point();
-            System.Drawing.Point avg_vector_flw_w_right = new System.Drawing.Point();
-            System.Drawing.Point avg_vector_flw_left_disp = new System.Drawing.Point();
+            System.Drawing.Point vec_sum_right = new System.Drawing.Point();
+            System.Drawing.Point avg_vector_left_disp = new System.Drawing.Point();
+            System.Drawing.Point avg_vector_right_end = new System.Drawing.Point();
+            System.Drawing.Point vec_sum_left = new System.Drawing.Point();
+            System.Drawing.Point avg_vector_left_end = new System.Drawing.Point();
+            System.Drawing.Point avg_vector_right_disp = new System.Drawing.Point();
 
             // Anchor positions in the full-size img_average_vectors. For 640x480 with factor 2:
-            // 22*2/2 = 22 and 17*2/2 = 17, so the left display point is (480,255) and the right
-            // one is (180,255).
-            int zentrum_line_left = (arr_active_units_flow.GetLength(0) * Convert.ToInt32(txt_resize_factor.Text) / 2);
-            int zentrum_line_height = (arr_active_units_flow.GetLength(1) * Convert.ToInt32(txt_resize_factor.Text) / 2);
-            avg_vector_flw_left_disp.X = (zentrum_line_left + 10) * step;
-            avg_vector_flw_left_disp.Y = (zentrum_line_height) * step;
-            avg_vector_flw_right_disp.X = (zentrum_line_left - 10) * step;
-            avg_vector_flw_right_disp.Y = (zentrum_line_height) * step;
+            // 22*2/2 = 22 and 17*2/2 = 17, so the left display point is (180,255) and the right
+            // one is (480,255).
+            int centre_x = arr_active_units_flow.GetLength(0) * Convert.ToInt32(txt_resize_factor.Text) / 2;
+            int centre_y = arr_active_units_flow.GetLength(1) * Convert.ToInt32(txt_resize_factor.Text) / 2;
+            avg_vector_right_disp.X = (centre_x + 10) * step;
+            avg_vector_right_disp.Y = centre_y * step;
+            avg_vector_left_disp.X = (centre_x - 10) * step;
+            avg_vector_left_disp.Y = centre_y * step;
 
 
-            double active_units_left_centre = 0;
-            double active_units_right_centre = 0;
-            double active_units_left = 0;
-            double active_units_right = 0;
+            double active_units_left_x = 0;
+            double active_units_left_y = 0;
+            double active_units_right_x = 0;
+            double active_units_right_y = 0;
 
             for (int i = 0; i < flow_x.Rows; i = i + step)
             {
@@ -699,27 +699,27 @@ namespace SpeechAnalyzer
                     {
                         if (Math.Abs(flowpoint.X) > shift_that_counts)
                         {
-                            active_units_left_centre++;
+                            active_units_left_x++;
                         }
                         if (Math.Abs(flowpoint.Y) > shift_that_counts)
                         {
-                            active_units_right_centre++;
+                            active_units_left_y++;
                         }
-                        avg_vector_flw_w_left.Y += flowpoint.Y;
-                        avg_vector_flw_w_left.X += flowpoint.X;
+                        vec_sum_left.Y += flowpoint.Y;
+                        vec_sum_left.X += flowpoint.X;
                     }
                     else
                     {
                         if (Math.Abs(flowpoint.X) > shift_that_counts)
                         {
-                            active_units_left++;
+                            active_units_right_x++;
                         }
                         if (Math.Abs(flowpoint.Y) > shift_that_counts)
                         {
-                            active_units_right++;
+                            active_units_right_y++;
                         }
-                        avg_vector_flw_right.Y += flowpoint.Y;
-                        avg_vector_flw_right.X += flowpoint.X;
+                        vec_sum_right.Y += flowpoint.Y;
+                        vec_sum_right.X += flowpoint.X;
                     }
                     flowpoint.X = point.X + flowpoint.X;
                     flowpoint.Y = point.Y + flowpoint.Y;
@@ -731,50 +731,50 @@ namespace SpeechAnalyzer
             }
             // Image y grows downward, so a positive Y sum means "down". When both sums are zero,
             // no branch matches and the label stays empty.
-            if (avg_vector_flw_right.X < 0 && avg_vector_flw_right.Y > 0) avg_vector_direction_left = "down, left";
-            if (avg_vector_flw_right.X > 0 && avg_vector_flw_right.Y > 0) avg_vector_direction_left = "down, right";
-            if (avg_vector_flw_right.X < 0 && avg_vector_flw_right.Y < 0) avg_vector_direction_left = "up, left";
-            if (avg_vector_flw_right.X > 0 && avg_vector_flw_right.Y < 0) avg_vector_direction_left = "up, right";
-            if (avg_vector_flw_right.X < 0 && avg_vector_flw_right.Y == 0) avg_vector_direction_left = "left";
-            if (avg_vector_flw_right.X > 0 && avg_vector_flw_right.Y == 0) avg_vector_direction_left = "right";
-            if (avg_vector_flw_right.X == 0 && avg_vector_flw_right.Y < 0) avg_vector_direction_left = "up";
-            if (avg_vector_flw_right.X == 0 && avg_vector_flw_right.Y > 0) avg_vector_direction_left = "down";
+            if (vec_sum_right.X < 0 && vec_sum_right.Y > 0) avg_vector_direction_right = "down, left";
+            if (vec_sum_right.X > 0 && vec_sum_right.Y > 0) avg_vector_direction_right = "down, right";
+            if (vec_sum_right.X < 0 && vec_sum_right.Y < 0) avg_vector_direction_right = "up, left";
+            if (vec_sum_right.X > 0 && vec_sum_right.Y < 0) avg_vector_direction_right = "up, right";
+            if (vec_sum_right.X < 0 && vec_sum_right.Y == 0) avg_vector_direction_right = "left";
+            if (vec_sum_right.X > 0 && vec_sum_right.Y == 0) avg_vector_direction_right = "right";
+            if (vec_sum_right.X == 0 && vec_sum_right.Y < 0) avg_vector_direction_right = "up";
+            if (vec_sum_right.X == 0 && vec_sum_right.Y > 0) avg_vector_direction_right = "down";
 
 
-            if (avg_vector_flw_w_left.X < 0 && avg_vector_flw_w_left.Y > 0) avg_vector_direction_right = "down, left";
-            if (avg_vector_flw_w_left.X > 0 && avg_vector_flw_w_left.Y > 0) avg_vector_direction_right = "down, right";
-            if (avg_vector_flw_w_left.X < 0 && avg_vector_flw_w_left.Y < 0) avg_vector_direction_right = "up, left";
-            if (avg_vector_flw_w_left.X > 0 && avg_vector_flw_w_left.Y < 0) avg_vector_direction_right = "up, right";
-            if (avg_vector_flw_w_left.X < 0 && avg_vector_flw_w_left.Y == 0) avg_vector_direction_right = "left";
-            if (avg_vector_flw_w_left.X > 0 && avg_vector_flw_w_left.Y == 0) avg_vector_direction_right = "right";
-            if (avg_vector_flw_w_left.X == 0 && avg_vector_flw_w_left.Y < 0) avg_vector_direction_right = "up";
-            if (avg_vector_flw_w_left.X == 0 && avg_vector_flw_w_left.Y > 0) avg_vector_direction_right = "down";
+            if (vec_sum_left.X < 0 && vec_sum_left.Y > 0) avg_vector_direction_left = "down, left";
+            if (vec_sum_left.X > 0 && vec_sum_left.Y > 0) avg_vector_direction_left = "down, right";
+            if (vec_sum_left.X < 0 && vec_sum_left.Y < 0) avg_vector_direction_left = "up, left";
+            if (vec_sum_left.X > 0 && vec_sum_left.Y < 0) avg_vector_direction_left = "up, right";
+            if (vec_sum_left.X < 0 && vec_sum_left.Y == 0) avg_vector_direction_left = "left";
+            if (vec_sum_left.X > 0 && vec_sum_left.Y == 0) avg_vector_direction_left = "right";
+            if (vec_sum_left.X == 0 && vec_sum_left.Y < 0) avg_vector_direction_left = "up";
+            if (vec_sum_left.X == 0 && vec_sum_left.Y > 0) avg_vector_direction_left = "down";
 
 
             // The sum covers every sample in the half, but the divisor counts only samples whose
             // component passed the threshold. For example, a sum of -30 over 10 active samples
             // moves the arrow tip 3 pixels left of the anchor. A zero count leaves a zero-length
             // arrow instead of dividing.
-            if (active_units_left_centre == 0) avg_vector_flw_w_right.X = avg_vector_flw_right_disp.X;
-            else avg_vector_flw_w_right.X = (avg_vector_flw_right_disp.X) + (int)(avg_vector_flw_w_left.X / active_units_left_centre);
+            if (active_units_left_x == 0) avg_vector_left_end.X = avg_vector_left_disp.X;
+            else avg_vector_left_end.X = avg_vector_left_disp.X + (int)(vec_sum_left.X / active_units_left_x);
 
-            if (active_units_right_centre == 0) avg_vector_flw_w_right.Y = avg_vector_flw_right_disp.Y;
-            else avg_vector_flw_w_right.Y = (avg_vector_flw_right_disp.Y) + (int)(avg_vector_flw_w_left.Y / active_units_right_centre);
+            if (active_units_left_y == 0) avg_vector_left_end.Y = avg_vector_left_disp.Y;
+            else avg_vector_left_end.Y = avg_vector_left_disp.Y + (int)(vec_sum_left.Y / active_units_left_y);
 
-            if (active_units_left == 0) avg_vector_flw_left.X = avg_vector_flw_left_disp.X;
-            else avg_vector_flw_left.X = (avg_vector_flw_left_disp.X) + (int)(avg_vector_flw_right.X / active_units_left);
+            if (active_units_right_x == 0) avg_vector_right_end.X = avg_vector_right_disp.X;
+            else avg_vector_right_end.X = avg_vector_right_disp.X + (int)(vec_sum_right.X / active_units_right_x);
 
-            if (active_units_right == 0) avg_vector_flw_left.Y = avg_vector_flw_left_disp.Y;
-            else avg_vector_flw_left.Y = (avg_vector_flw_left_disp.Y) + (int)(avg_vector_flw_right.Y / active_units_right);
+            if (active_units_right_y == 0) avg_vector_right_end.Y = avg_vector_right_disp.Y;
+            else avg_vector_right_end.Y = avg_vector_right_disp.Y + (int)(vec_sum_right.Y / active_units_right_y);
 
             // Records the raw sums rather than averages, then the counts, the resized image size
             // and the frame number. This must run before the sums are turned into arrow endpoints
             // below.
             str_flow_info = new string[7];
-            str_flow_info[0] = avg_vector_flw_w_left.X.ToString() + "," + avg_vector_flw_w_left.Y.ToString() + "," + 1.ToString();
-            str_flow_info[1] = avg_vector_flw_right.X.ToString() + "," + avg_vector_flw_right.Y.ToString() + ",1";
-            str_flow_info[2] = active_units_left_centre.ToString();
-            str_flow_info[3] = active_units_left.ToString();
+            str_flow_info[0] = vec_sum_left.X.ToString() + "," + vec_sum_left.Y.ToString() + ",1";
+            str_flow_info[1] = vec_sum_right.X.ToString() + "," + vec_sum_right.Y.ToString() + ",1";
+            str_flow_info[2] = active_units_left_x.ToString();
+            str_flow_info[3] = active_units_right_x.ToString();
             str_flow_info[4] = img_curr.Width.ToString();
             str_flow_info[5] = img_curr.Height.ToString();
             str_flow_info[6] = frame_nr.ToString();
@@ -782,13 +782,13 @@ namespace SpeechAnalyzer
 
             // From here on the sum variables hold absolute end points offset from the anchors, so
             // they no longer match the values recorded above.
-            avg_vector_flw_right.X = avg_vector_flw_left_disp.X + avg_vector_flw_right.X;
-            avg_vector_flw_right.Y = avg_vector_flw_left_disp.Y + avg_vector_flw_right.Y;
-            avg_vector_flw_w_left.X = avg_vector_flw_right_disp.X + avg_vector_flw_w_left.X;
-            avg_vector_flw_w_left.Y = avg_vector_flw_right_disp.Y + avg_vector_flw_w_left.Y;
+            vec_sum_right.X = avg_vector_right_disp.X + vec_sum_right.X;
+            vec_sum_right.Y = avg_vector_right_disp.Y + vec_sum_right.Y;
+            vec_sum_left.X = avg_vector_left_disp.X + vec_sum_left.X;
+            vec_sum_left.Y = avg_vector_left_disp.Y + vec_sum_left.Y;
 
-            CvInvoke.PutText(img_average_vectors, avg_vector_direction_right, new System.Drawing.Point(20, 50), FontFace.HersheyComplex, 1, new Bgr(0, 255, 0).MCvScalar);
-            CvInvoke.PutText(img_average_vectors, avg_vector_direction_left, new System.Drawing.Point(img_average_vectors.Width - 200, 50), FontFace.HersheyComplex, 1, new Bgr(0, 255, 0).MCvScalar);
+            CvInvoke.PutText(img_average_vectors, avg_vector_direction_left, new System.Drawing.Point(20, 50), FontFace.HersheyComplex, 1, new Bgr(0, 255, 0).MCvScalar);
+            CvInvoke.PutText(img_average_vectors, avg_vector_direction_right, new System.Drawing.Point(img_average_vectors.Width - 200, 50), FontFace.HersheyComplex, 1, new Bgr(0, 255, 0).MCvScalar);
 
             // Scales the divider from resized coordinates back to the full-size overlay. For
             // example, 320/2 = 160 becomes 320 with factor 2.
@@ -798,11 +798,11 @@ namespace SpeechAnalyzer
             central_line[1].Y *= Convert.ToInt32(txt_resize_factor.Text);
 
             CvInvoke.Line(img_average_vectors, central_line[0], central_line[1], new MCvScalar(0, 0, 255), 3);
-            CvInvoke.ArrowedLine(img_average_vectors, avg_vector_flw_left_disp, avg_vector_flw_right, color, 3, LineType.EightConnected, 0, 0.1);
-            CvInvoke.ArrowedLine(img_average_vectors, avg_vector_flw_left_disp, avg_vector_flw_left, new MCvScalar(0, 0, 255), 3, LineType.EightConnected, 0, 0.1);
+            CvInvoke.ArrowedLine(img_average_vectors, avg_vector_right_disp, vec_sum_right, color, 3, LineType.EightConnected, 0, 0.1);
+            CvInvoke.ArrowedLine(img_average_vectors, avg_vector_right_disp, avg_vector_right_end, new MCvScalar(0, 0, 255), 3, LineType.EightConnected, 0, 0.1);
 
-            CvInvoke.ArrowedLine(img_average_vectors, avg_vector_flw_right_disp, avg_vector_flw_w_left, color, 3, LineType.EightConnected, 0, 0.1);
-            CvInvoke.ArrowedLine(img_average_vectors, avg_vector_flw_right_disp, avg_vector_flw_w_right, new MCvScalar(0, 0, 255), 3, LineType.EightConnected, 0, 0.1);
+            CvInvoke.ArrowedLine(img_average_vectors, avg_vector_left_disp, vec_sum_left, color, 3, LineType.EightConnected, 0, 0.1);
+            CvInvoke.ArrowedLine(img_average_vectors, avg_vector_left_disp, avg_vector_left_end, new MCvScalar(0, 0, 255), 3, LineType.EightConnected, 0, 0.1);
 
             CvInvoke.Imshow("Average Vector", img_average_vectors);
         }

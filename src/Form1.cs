@@ -174,17 +174,17 @@ namespace SpeechAnalyzer
                 img_background = new Image<Gray, byte>(frame.Width, frame.Height);
 
 
-                int shift_for_frame_subtraction = Convert.ToInt32(txt_resize_factor.Text);
+                int resize_factor = Convert.ToInt32(txt_resize_factor.Text);
                 // One cell per flow sampling block of the original frame. For 640x480 with factor
                 // 2 this is 1+640/30 = 22 by 1+480/30 = 17. Only the dimensions are read later, to
                 // place the average-vector anchors.
-                arr_active_units_flow = new int[1 + frame.Width / (shift_for_frame_subtraction * OVERALL_STEP_FLOW),
-                                                1 + frame.Height / (shift_for_frame_subtraction * OVERALL_STEP_FLOW)];
+                arr_active_units_flow = new int[1 + frame.Width / (resize_factor * OVERALL_STEP_FLOW),
+                                                1 + frame.Height / (resize_factor * OVERALL_STEP_FLOW)];
                 // Sized to the resized frame (for example 640x480 with factor 2 gives 320x240) so
                 // that the loop over img_abs_diff stays in bounds. Dimension 0 is x and dimension
                 // 1 is y.
-                arr_above_threshold = new int[frame.Width / shift_for_frame_subtraction
-                                                , frame.Height / shift_for_frame_subtraction];
+                arr_above_threshold = new int[frame.Width / resize_factor
+                                                , frame.Height / resize_factor];
 
                 for (int i = 0; i < arr_active_units_flow.GetLength(0); i++)
                 {
@@ -940,9 +940,9 @@ namespace SpeechAnalyzer
                     writer.Dispose();
                     MessageBox.Show("Video Generated Successfully", "Success");
                 }
-                catch (Exception mine)
+                catch (Exception excpt)
                 {
-                    MessageBox.Show(mine.Message, "Something went wrong.");
+                    MessageBox.Show(excpt.Message, "Something went wrong.");
                 }
             }
 

@@ -267,7 +267,7 @@ namespace SpeechAnalyzer
                     scr_movie.Value = (int)frame_nr;
                     // Waits one frame period between frames, e.g. 1000/25 = 40 ms at 25 fps. The
                     // pressed key is not used.
-                    int key = CvInvoke.WaitKey((int)(1000 / fps));
+                    CvInvoke.WaitKey((int)(1000 / fps));
                 }
 
             }
@@ -435,10 +435,8 @@ namespace SpeechAnalyzer
                 CvInvoke.Imshow("Movie resized", frame);
 
 
-                Image<Gray, Byte> prev = new Image<Gray, Byte>(frame.Width, frame.Height);
-                Image<Gray, Byte> curr = new Image<Gray, Byte>(frame.Width, frame.Height);
-                curr = frame.ToImage<Gray, Byte>();
-                prev = prev_frame.ToImage<Gray, Byte>();
+                Image<Gray, Byte> prev = prev_frame.ToImage<Gray, Byte>();
+                Image<Gray, Byte> curr = frame.ToImage<Gray, Byte>();
 
                 CvInvoke.AbsDiff(prev, curr, img_abs_diff);
 
@@ -539,8 +537,7 @@ namespace SpeechAnalyzer
                 CvInvoke.Resize(grabbed_image, grabbed_image, target_size);
 
 
-                Image<Gray, Byte> grayframe = new Image<Gray, Byte>(grabbed_image.Width, grabbed_image.Height);
-                grayframe = grabbed_image.Convert<Gray, Byte>();
+                Image<Gray, Byte> grayframe = grabbed_image.Convert<Gray, Byte>();
                 // Scale factor 1.1 between detection scales; a face needs at least 3 neighbouring
                 // hits to be kept.
                 System.Drawing.Rectangle[] faces = face.DetectMultiScale(grayframe, 1.1, 3);
@@ -583,7 +580,7 @@ namespace SpeechAnalyzer
             }
             return true;
         }
-        public bool Dense_Optical_Flow(int overall_step=15)
+        public bool Dense_Optical_Flow(int overall_step = OVERALL_STEP_FLOW)
         {
             if (movie_loaded)
             {
@@ -609,13 +606,10 @@ namespace SpeechAnalyzer
                 CvInvoke.Resize(prev_frame, prev_frame, target_size);
 
 
-                Image<Gray, Byte> prev = new Image<Gray, Byte>(frame.Width, frame.Height);
-                Image<Gray, Byte> curr = new Image<Gray, Byte>(frame.Width, frame.Height);
+                Image<Gray, Byte> prev = prev_frame.ToImage<Gray, Byte>();
+                Image<Gray, Byte> curr = frame.ToImage<Gray, Byte>();
                 Image<Gray, float> flow_x = new Image<Gray, float>(frame.Width, frame.Height);
                 Image<Gray, float> flow_y = new Image<Gray, float>(frame.Width, frame.Height);
-
-                curr = frame.ToImage<Gray, Byte>();
-                prev = prev_frame.ToImage<Gray, Byte>();
 
 
                 // Farneback parameters: pyramid scale 0.5, 3 levels, window size
@@ -828,7 +822,6 @@ namespace SpeechAnalyzer
         /// </summary>
         private string Build_string(int[] arr, int from, int to, string sep = ",")
         {
-            int len = to - from;
             string ret_str = "";
             for (int j = from; j < to; j++)
             {
@@ -915,7 +908,6 @@ namespace SpeechAnalyzer
         {
             string filePath;
             System.Drawing.Size size = new System.Drawing.Size(orig_width, orig_height);
-            Mat out_frame = new Mat();
             VideoWriter writer;
             int i = 0;
 

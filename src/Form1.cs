@@ -526,7 +526,7 @@ namespace SpeechAnalyzer
                 frame_nr = frame_nr + Convert.ToInt32(txt_steps.Text);
                 // The cascade file is loaded by relative path on every step, so it must be present
                 // in the working directory.
-                CascadeClassifier face = new CascadeClassifier("haarcascade_frontalface_default.xml");
+                CascadeClassifier face_cascade = new CascadeClassifier("haarcascade_frontalface_default.xml");
                 capture_movie.SetCaptureProperty(CapProp.PosFrames, frame_nr);
                 frame = capture_movie.QueryFrame();
 
@@ -540,7 +540,7 @@ namespace SpeechAnalyzer
                 Image<Gray, Byte> grayframe = grabbed_image.Convert<Gray, Byte>();
                 // Scale factor 1.1 between detection scales; a face needs at least 3 neighbouring
                 // hits to be kept.
-                System.Drawing.Rectangle[] faces = face.DetectMultiScale(grayframe, 1.1, 3);
+                System.Drawing.Rectangle[] faces = face_cascade.DetectMultiScale(grayframe, 1.1, 3);
 
                 // Keeps the largest face by area. With no detections, max_srch stays an empty
                 // rectangle at 0,0 and that is what gets recorded.
@@ -560,7 +560,7 @@ namespace SpeechAnalyzer
                 CvInvoke.Imshow("Original Video", grabbed_image);
 
                 grayframe.Dispose();
-                face.Dispose();
+                face_cascade.Dispose();
 
                 scr_movie.Value = (int)frame_nr;
                 txt_frame_nr.Text = frame_nr.ToString();
